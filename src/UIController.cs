@@ -50,6 +50,8 @@ public class UIController : MonoBehaviour
 
     void InvokeRepeatingForFreeMode()
     {
+        Variables.freeModeScore++;
+        freeModeScoreText.text = Variables.freeModeScore.ToString();
     }
 
     void StopBoost()
@@ -87,10 +89,12 @@ public class UIController : MonoBehaviour
 
     public void BreakButtonDown()
     {
+        FindObjectOfType<RCC_MobileButtons>().brakeButton.pressing = true;
     }
 
     public void BreakButtonUp()
     {
+        FindObjectOfType<RCC_MobileButtons>().brakeButton.pressing = false;
     }
 
     void FixedUpdate()
@@ -192,11 +196,11 @@ public class UIController : MonoBehaviour
 
     void ActivatePlayerSpeedBoost()
     {
-
+        FindObjectOfType<RCC_MobileButtons>().NOSButton.pressing = true;
     }
 
     void DeactivatePlayerSpeedBoost()
     {
-
+        FindObjectOfType<RCC_MobileButtons>().NOSButton.pressing = false;
     }
 }

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MenusDatabase
+{
+    public GameObject PauseMenu;
+
+    public void InstantiateMenu(GameObject menu)
+    {
+        Object.Instantiate(menu);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class References : SingeltonBase<References>
+{
+    public bool isFreeMode;
+    public GameObject gameplayUI;
+    public GameObject Player;
+}

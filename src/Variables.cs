@@ -1,0 +1,4 @@
+public class Variables
+{
+    public static int freeModeScore = 0;
+}
