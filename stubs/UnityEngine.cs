@@ -274,7 +274,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
@@ -283,11 +283,11 @@ namespace UnityEngine
         public float maxAngularVelocity = 7;
         public bool isKinematic;
 
-        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
-            angularVelocity += torque / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+            angularVelocity += torque / mass;
             if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity / angularVelocity.magnitude * maxAngularVelocity;
         }
 
