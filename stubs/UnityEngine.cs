@@ -353,8 +353,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     SphereCollider a = colliders[i], b = colliders[j];
-                    if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius || !(a.attachedRigidbody || b.attachedRigidbody)
-                        || a.attachedRigidbody == b.attachedRigidbody && a.attachedRigidbody || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
+                    if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius || a.attachedRigidbody == b.attachedRigidbody
+                        || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     touching.Add((a, b));
                     if (contacts.Contains((a, b))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
