@@ -164,7 +164,7 @@ public class UIController : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         shieldBoosterObject.SetActive(false);
-        Physics.IgnoreLayerCollision(12, 13, false);
+        Physics.IgnoreLayerCollision(12, 13, speedBoosterObject.activeSelf);
     }
 
     public void ActivateSpeedBooster()
@@ -191,7 +191,7 @@ public class UIController : MonoBehaviour
         }
         speedBoosterObject.SetActive(false);
         DeactivatePlayerSpeedBoost();
-        Physics.IgnoreLayerCollision(12, 13, false);
+        Physics.IgnoreLayerCollision(12, 13, shieldBoosterObject.activeSelf);
     }
 
     void ActivatePlayerSpeedBoost()
@@ -201,6 +201,6 @@ public class UIController : MonoBehaviour
 
     void DeactivatePlayerSpeedBoost()
     {
-        FindObjectOfType<RCC_MobileButtons>().NOSButton.pressing = false;
+        FindObjectOfType<RCC_MobileButtons>().NOSButton.pressing = speedBoosterObject.activeSelf;
     }
 }

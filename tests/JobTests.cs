@@ -184,6 +184,8 @@ public class JobTests
         Race();
         Engine.Run(3.1f);
         GameObject icon = speed ? hud.speedBoosterObject : hud.shieldBoosterObject;
+        if (speed) hud.ActivateShieldBooster();
+        else hud.ActivateSpeedBooster();
         for (int pickup = 0; pickup < 2; pickup++)
         {
             if (speed) hud.ActivateSpeedBooster();
