@@ -6,9 +6,8 @@ public class DisableInFreeMode : MonoBehaviour
     private void Start()
     {
 
-        // Only the scene at build index 2 checks free mode. In any other scene the object stays
-        // active.
-        if (SceneManager.GetActiveScene().buildIndex != 2)
+        // Only the GamePlay scene checks free mode. In any other scene the object stays active.
+        if (SceneManager.GetActiveScene().buildIndex != Constants.GamePlay)
         {
             return;
         }
