@@ -47,10 +47,7 @@ public class DetectionSystem : MonoBehaviour
 
     void FireWeapon(GameObject weaponToInstantiate)
     {
-        Transform ObjectToTarget = null;
-
-
-        ObjectToTarget = DetectOpponent();
+        Transform ObjectToTarget = DetectOpponent();
 
 
         if (ObjectToTarget)
@@ -107,17 +104,17 @@ public class DetectionSystem : MonoBehaviour
     public void InstantiateFreezeHitEffect(Collider collide, float time)
     {
 
-        GameObject frezzeobj = Instantiate(freezeOnHitEffect[Random.Range(0, freezeOnHitEffect.Length)]);
+        GameObject freezeObj = Instantiate(freezeOnHitEffect[Random.Range(0, freezeOnHitEffect.Length)]);
 
-        frezzeobj.transform.parent = collide.transform;
-        frezzeobj.transform.localPosition = Vector3.zero;
+        freezeObj.transform.parent = collide.transform;
+        freezeObj.transform.localPosition = Vector3.zero;
 
         // The vehicle is released 0.1 s before the effect is destroyed.
         StartCoroutine(FreezeVehicle(collide, time - 0.1f));
 
 
 
-        Destroy(frezzeobj, time);
+        Destroy(freezeObj, time);
 
     }
 
