@@ -36,7 +36,7 @@ public class PlayerSelectionMenuPlayer : MonoBehaviour
 
         // Within 2 units of a waypoint it moves on to the next one, wrapping to 0 so the path
         // loops.
-        if (Vector3.Distance(transform.position, pathway[index].transform.position) < 2)
+        if (Vector3.Distance(transform.position, pathway[index].position) < 2)
         {
             index++;
             if (index >= pathway.Length)
